@@ -145,8 +145,6 @@ public class UIManager : MonoBehaviour
 
         yield return new WaitForEndOfFrame();
 
-        // The inner HomeBox branch can never run, since the outer test already excludes HomeBox.
-        if (Global.FirstShowBox != UIBoxType.HomeBox)
         {
             if (Global.FirstShowBox == UIBoxType.PackageBox)
             {
