@@ -55,14 +55,20 @@ public class PackageBox : UIBoxBase
         propContainer.gameObject.SetActive(tabIndex == 1);
         materialContainer.gameObject.SetActive(tabIndex == 2);
         amuletContainer.gameObject.SetActive(tabIndex == 3);
+        RefreshItems();
     }
 
-    /// <summary>
-    /// 每次成为当前界面时按存档重建道具、材料和护身符格子
-    /// </summary>
     public override void CurrentFocusPanel()
     {
         base.CurrentFocusPanel();
+        RefreshItems();
+    }
+
+    /// <summary>
+    /// 按存档重建道具、材料和护身符格子
+    /// </summary>
+    private void RefreshItems()
+    {
         foreach (Transform itemTran in itemList)
         {
             itemPool.Despawn(itemTran);

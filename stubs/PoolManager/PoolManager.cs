@@ -16,10 +16,9 @@ namespace PathologicalGames
     {
         readonly List<Transform> despawned = new List<Transform>();
         readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
-        int count;
+        readonly Dictionary<string, int> counts = new Dictionary<string, int>();
 
         void Awake() { PoolManager.Pools[name] = this; }
-        void OnDestroy() { PoolManager.Pools.Remove(name); }
 
         public Transform Spawn(string prefabName)
         {
@@ -30,7 +29,8 @@ namespace PathologicalGames
                 if (!prefabs.TryGetValue(prefabName, out var prefab))
                     prefabs[prefabName] = prefab = Resources.Load(name + "/" + prefabName);
                 inst = ((GameObject)Instantiate(prefab)).transform;
-                inst.name = prefabName + (++count).ToString("000");
+                counts[prefabName] = counts.TryGetValue(prefabName, out int n) ? n + 1 : 1;
+                inst.name = prefabName + counts[prefabName].ToString("000");
             }
             inst.parent = transform;
             inst.gameObject.SetActive(true);

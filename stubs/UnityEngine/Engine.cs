@@ -158,6 +158,7 @@ namespace UnityEngine
             sb.Append(' ', depth * 2).Append(go.name);
             if (go.layer != 0) sb.Append(" [layer ").Append(go.layer).Append(']');
             if (t.localScale != Vector3.one) sb.Append(" scale=").Append(t.localScale);
+            if (t.localEulerAngles != Vector3.zero) sb.Append(" rot=").Append(t.localEulerAngles);
             foreach (var d in go.components.Select(c => c.Describe()).Where(d => d != null)) sb.Append(' ').Append(d);
             sb.Append('\n');
             foreach (var c in t.children.Where(c => c.gameObject.activeSelf).ToList()) Print(c, depth + 1, sb);

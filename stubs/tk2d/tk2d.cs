@@ -14,7 +14,8 @@ public class tk2dSprite : MonoBehaviour
 
     internal override string Describe()
     {
-        return (string.IsNullOrEmpty(spriteName) ? "" : "sprite=" + spriteName) + (scale != Vector3.one ? " spriteScale=" + scale : "") + (color.a < 1 ? " alpha=" + color.a.ToString("0.##") : "");
+        string text = (string.IsNullOrEmpty(spriteName) ? "" : "sprite=" + spriteName) + (scale != Vector3.one ? " spriteScale=" + scale : "") + (color.a < 1 ? " alpha=" + color.a.ToString("0.##") : "");
+        return text == "" ? null : text.Trim();
     }
 }
 
