@@ -64,6 +64,16 @@ public sealed class GameSession
 
     public string Log { get { return output.ToString(); } }
 
+    public bool HasQuit { get { return (bool)Type("UnityEngine.Engine").GetProperty("HasQuit").GetValue(null); } }
+
+    /// <summary>Calls a private static method of a game class.</summary>
+    public object CallStatic(string type, string method, params object[] args)
+    {
+        return Type(type).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+            .First(m => m.Name == method && m.GetParameters().Length == args.Length && m.GetParameters().All(p => args[Array.IndexOf(m.GetParameters(), p)].GetType() == p.ParameterType))
+            .Invoke(null, args);
+    }
+
     /// <summary>The values written to the save file.</summary>
     public Dictionary<string, string> Saved()
     {

@@ -89,11 +89,12 @@ namespace UnityEngine
             Frame();
         }
 
-        /// <summary>Sends OnApplicationQuit, as Unity does when the player closes.</summary>
+        /// <summary>Sends OnApplicationQuit and then writes PlayerPrefs, as Unity does when the player closes.</summary>
         public static void Quit()
         {
             HasQuit = true;
             foreach (var b in behaviours.Where(b => !b.destroyed).ToList()) Call(b, "OnApplicationQuit");
+            PlayerPrefs.Save();
         }
 
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
