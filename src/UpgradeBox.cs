@@ -323,10 +323,10 @@ public class UpgradeBox : UIBoxBase
             // encoding.
             int index = CurGunTabItem.gunPartId % 10 - 1;
             int level = CurGunTabItem.gunPartLevel + 1;
-            // Level is raised before the coins are taken; GunPartsLevelChange then refreshes the
-            // view and the cost.
-            PlayerData.Instance.SetGunPartsLevel(CurGunId, index, level);
+            // The coins are taken before the level is raised, since GunPartsLevelChange then
+            // refreshes the view and the cost to the next step's.
             PlayerData.Instance.ReducePropCount(PropType.Coin, coinCost);
+            PlayerData.Instance.SetGunPartsLevel(CurGunId, index, level);
             MonoSingletonBase<AchievementCheckManager>.Instance.Check(AchievementType.Upgrade_Count, 1);
             CollectInfoEvent.SendEvent(CollectInfoEventType.Gun_UpgradeTimes, new string[] { "UpgradeType", "Coin" });
             CollectInfoEvent.SendEvent(CollectInfoEventType.Gun_UpgradeID, new string[] { GunData.Instance.GetGunName(CurGunId), CurGunTabItem.GetPartName() });
@@ -349,8 +349,8 @@ public class UpgradeBox : UIBoxBase
         {
             int index = CurGunTabItem.gunPartId % 10 - 1;
             int level = CurGunTabItem.gunPartLevel + 1;
-            PlayerData.Instance.SetGunPartsLevel(CurGunId, index, level);
             PlayerData.Instance.ReducePropCount(PropType.Jewel, jewelCost);
+            PlayerData.Instance.SetGunPartsLevel(CurGunId, index, level);
             MonoSingletonBase<AchievementCheckManager>.Instance.Check(AchievementType.Upgrade_Count, 1);
 
             CollectInfoEvent.SendEvent(CollectInfoEventType.Gun_UpgradeTimes, new string[] { "UpgradeType", "Jewel" });
