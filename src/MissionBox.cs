@@ -14,7 +14,7 @@ public class MissionBox : UIBoxBase
     public GameObject achievementContent;
 
     private const int dailyCount = 6;
-    private List<TabItem> tabList = new List<TabItem>();
+    private List<TabItem> tabList;
     private List<DailyItem> dailyList = new List<DailyItem>();
     private List<AchievementItem> achievementList = new List<AchievementItem>();
 
@@ -27,16 +27,7 @@ public class MissionBox : UIBoxBase
         _ = MonoSingletonBase<AchievementCheckManager>.Instance;
 
         SpawnPool itemPool = PoolManager.Pools["UIItemPool"];
-        string[] titles = { "每日任务", "成就" };
-        for (int i = 0; i < titles.Length; i++)
-        {
-            TabItem tabItem = itemPool.Spawn("TabItem").GetComponent<TabItem>();
-            tabItem.transform.parent = tabContainer;
-            tabItem.transform.localPosition = new Vector3(-100 + i * 200, 0, 0);
-            tabItem.SetTabIndex(i, this);
-            tabItem.SetTabTitle(titles[i]);
-            tabList.Add(tabItem);
-        }
+        tabList = Util.SpawnTabs(tabContainer, new string[] { "每日任务", "成就" }, this);
 
         for (int i = 0; i < dailyCount; i++)
         {

@@ -17,7 +17,7 @@ public class PackageBox : UIBoxBase
     public EasyFontTextMesh sellCountText;
 
     private SpawnPool itemPool;
-    private List<TabItem> tabList = new List<TabItem>();
+    private List<TabItem> tabList;
     private List<Transform> itemList = new List<Transform>();
     private List<AmuletItem> amuletList = new List<AmuletItem>();
     private AmuletSellType sellType = AmuletSellType.Normal;
@@ -28,16 +28,7 @@ public class PackageBox : UIBoxBase
         base.Init();
         Instance = this;
         itemPool = PoolManager.Pools["UIItemPool"];
-        string[] titles = { "枪械", "道具", "材料", "护身符" };
-        for (int i = 0; i < titles.Length; i++)
-        {
-            TabItem tabItem = itemPool.Spawn("TabItem").GetComponent<TabItem>();
-            tabItem.transform.parent = tabContainer;
-            tabItem.transform.localPosition = new Vector3(-270 + i * 115, 0, 0);
-            tabItem.SetTabIndex(i, this);
-            tabItem.SetTabTitle(titles[i]);
-            tabList.Add(tabItem);
-        }
+        tabList = Util.SpawnTabs(tabContainer, new string[] { "枪械", "道具", "材料", "护身符" }, this);
         gunBox.Init();
         gunBox.SetData(this);
         SingletonBase<PlayerData>.Instance.AmuletEditStateChangeEvent += AmuletEditStateChange;

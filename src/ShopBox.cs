@@ -13,7 +13,7 @@ public class ShopBox : UIBoxBase
     public Transform coinContainer;
     public Transform giftContainer;
 
-    private List<TabItem> tabList = new List<TabItem>();
+    private List<TabItem> tabList;
     private Dictionary<ShopType, List<Transform>> itemDict = new Dictionary<ShopType, List<Transform>>();
 
     public override void Init()
@@ -21,16 +21,7 @@ public class ShopBox : UIBoxBase
         base.Init();
         Instance = this;
         SpawnPool itemPool = PoolManager.Pools["UIItemPool"];
-        string[] titles = { "金币", "礼包" };
-        for (int i = 0; i < titles.Length; i++)
-        {
-            TabItem tabItem = itemPool.Spawn("TabItem").GetComponent<TabItem>();
-            tabItem.transform.parent = tabContainer;
-            tabItem.transform.localPosition = new Vector3(-100 + i * 200, 0, 0);
-            tabItem.SetTabIndex(i, this);
-            tabItem.SetTabTitle(titles[i]);
-            tabList.Add(tabItem);
-        }
+        tabList = Util.SpawnTabs(tabContainer, new string[] { "金币", "礼包" }, this);
         itemDict[ShopType.Coin] = new List<Transform>();
         itemDict[ShopType.Gift] = new List<Transform>();
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using PathologicalGames;
 using UnityEngine;
 
 public class Util
@@ -26,5 +28,23 @@ public class Util
         {
             renderer.sortingOrder = order;
         }
+    }
+
+    /// <summary>
+    /// 在容器中生成一排选项卡，点击时调用box.ChangeTab(索引)
+    /// </summary>
+    public static List<TabItem> SpawnTabs(Transform container, string[] titles, UIBoxBase box)
+    {
+        List<TabItem> tabList = new List<TabItem>();
+        for (int i = 0; i < titles.Length; i++)
+        {
+            TabItem tabItem = PoolManager.Pools["UIItemPool"].Spawn("TabItem").GetComponent<TabItem>();
+            tabItem.transform.parent = container;
+            tabItem.transform.localPosition = new Vector3((i - (titles.Length - 1) / 2f) * 115, 0, 0);
+            tabItem.SetTabIndex(i, box);
+            tabItem.SetTabTitle(titles[i]);
+            tabList.Add(tabItem);
+        }
+        return tabList;
     }
 }

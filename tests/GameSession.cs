@@ -70,7 +70,7 @@ public sealed class GameSession
     public object CallStatic(string type, string method, params object[] args)
     {
         return Type(type).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-            .First(m => m.Name == method && m.GetParameters().Length == args.Length && m.GetParameters().All(p => args[Array.IndexOf(m.GetParameters(), p)].GetType() == p.ParameterType))
+            .First(m => m.Name == method && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(args.Select(a => a.GetType())))
             .Invoke(null, args);
     }
 
