@@ -65,8 +65,6 @@ namespace DG.Tweening
         }
     }
 
-    public class Tweener : Tween { }
-
     public static class DOTween
     {
         internal static readonly List<Tween> tweens = new List<Tween>();
@@ -89,7 +87,7 @@ namespace DG.Tweening
                 UnityEngine.Object.DontDestroyOnLoad(updater);
                 updater.AddComponent<Updater>();
             }
-            var tween = new Tweener { target = target, duration = duration, begin = begin };
+            var tween = new Tween { target = target, duration = duration, begin = begin };
             tweens.Add(tween);
             return tween;
         }

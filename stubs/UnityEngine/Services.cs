@@ -138,7 +138,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
         internal bool playing;
         public void Play() { playing = true; }
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) { }

@@ -24,8 +24,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentTran; } set { SetParent(value); } }
         public Transform root { get { return parentTran == null ? this : parentTran.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         public void SetParent(Transform newParent)
         {
