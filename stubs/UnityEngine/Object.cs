@@ -78,11 +78,11 @@ namespace UnityEngine
             if (active == value) return;
             bool was = activeInHierarchy;
             active = value;
-            if (was != activeInHierarchy) ChangeActive(!was, true);
+            if (was != activeInHierarchy) ChangeActive(!was);
         }
 
         /// <summary>Sends Awake/OnEnable or OnDisable down the subtree that changes with this object.</summary>
-        internal void ChangeActive(bool on, bool fromSetActive = false)
+        internal void ChangeActive(bool on)
         {
             if (Prefab.building > 0) return;
             foreach (var t in transform.Subtree(true))
