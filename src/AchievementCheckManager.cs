@@ -78,7 +78,11 @@ public class AchievementCheckManager : MonoSingletonBase<AchievementCheckManager
         {
             for (int i = 0; i < finishStateArr.Length; i++)
             {
-                finishStateHashSet.Add(finishStateArr[i]);
+                //存已完成项的当前编号
+                if (finishStateArr[i] == 1)
+                {
+                    finishStateHashSet.Add(currentIdArr[i]);
+                }
             }
         }
     }
@@ -102,7 +106,11 @@ public class AchievementCheckManager : MonoSingletonBase<AchievementCheckManager
         {
             for (int i = 0; i < finishStateArr.Length; i++)
             {
-                finishStateHashSet.Add(finishStateArr[i]);
+                //存已完成项的当前编号
+                if (finishStateArr[i] == 1)
+                {
+                    finishStateHashSet.Add(currentIdArr[i]);
+                }
             }
         }
     }

@@ -20,6 +20,7 @@ public class GameUIManager : MonoSingletonBase<GameUIManager>
     private void Start()
     {
         EventLayerManager.Instance.Init();
+        PublicSceneObject.Instance.Init();
         LoadAndInitPanel(UIBoxType.GamePlayerUI, UIPanelType.UICanvas);
         LoadAndInitPanel(UIBoxType.GuideBox, UIPanelType.FifthCanvas);
         LoadAndInitPanel(UIBoxType.WaitForPanel, UIPanelType.FifthCanvas);

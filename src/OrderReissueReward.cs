@@ -49,11 +49,8 @@ public class OrderReissueReward : UIBoxBase
                 SingletonBase<PlayerData>.Instance.SetGunPartsLevel(gunId, i, 5);
             }
         }
+        PropNotEnoughBox.GrantGunsAndPackState(payType);
         SingletonBase<PlayerData>.Instance.SetIsGetOrderReissueReward(true);
         UIManager.Instance.Show(UIBoxType.OrderReissueReward);
-        if (callback != null)
-        {
-            callback(payType.ToString());
-        }
     }
 }

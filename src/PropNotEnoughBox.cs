@@ -79,7 +79,7 @@ public class PropNotEnoughBox : UIBoxBase
     }
 
     /// <summary>
-    /// 发放礼包内容，一次性礼包设置为已购买（触发首页或商店等待的事件）
+    /// 发放礼包内容
     /// </summary>
     private void GrantContent()
     {
@@ -95,6 +95,15 @@ public class PropNotEnoughBox : UIBoxBase
                 SingletonBase<AmuletManager>.Instance.GeneraterAmulet(payItem.PropIds[i]);
             }
         }
+        GrantGunsAndPackState(payType);
+    }
+
+    /// <summary>
+    /// 发放礼包的枪，一次性礼包设置为已购买（触发首页或商店等待的事件）；补单奖励也由此发放
+    /// </summary>
+    public static void GrantGunsAndPackState(PayType payType)
+    {
+        PayJsonData.PayItem payItem = SingletonBase<PayJsonData>.Instance.GetPayItem(payType);
         List<int> haveGunList = SingletonBase<PlayerData>.Instance.GetPlayerHaveGun();
         for (int i = 0; payItem.GunIds != null && i < payItem.GunIds.Length; i++)
         {

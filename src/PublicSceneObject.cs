@@ -9,7 +9,7 @@ public class PublicSceneObject : MonoSingletonBase<PublicSceneObject>
     public event Action AndroidBackKeyEvent;
 
     /// <summary>
-    /// 每次进入UI场景时调用，清除上一个场景留下的监听
+    /// 每次进入场景时调用，清除上一个场景留下的监听
     /// </summary>
     public override void Init()
     {

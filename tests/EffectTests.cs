@@ -13,6 +13,7 @@ public class EffectTests
         panel.ShowPanel();
         string waiting = game.Do("wait 0.25\nshow");
         Assert.Contains("raycastMask=524288", waiting);
+        Assert.Contains("WaitForPanel001 [layer 19]\n", waiting);
         Assert.Contains("blackSprite [layer 13] order=120", waiting);
         Assert.Contains("arrowTran rot=(0, 0, 90", waiting);
         panel.HidePanel();

@@ -7,13 +7,16 @@ public class HomeTests
     [Fact]
     public void OfferButtonsShowWhileNotOwnedAndHideWhenBought()
     {
-        var game = new GameSession(new { GuideState = "0", JiaoCha = "1", IsShowedChangXiangGift = "1" });
+        var game = new GameSession(new { GuideState = "0", JiaoCha = "1" });
         string home = game.Do("show HomeBox");
         Assert.Contains("btnTimeLimit", home);
         Assert.Contains("btnKuangFeng", home);
-        Assert.Contains("btnChangXiang", home);
+        Assert.DoesNotContain("btnChangXiang", home);
         Assert.DoesNotContain("btnJiaoCha", home);
         Assert.DoesNotContain("btnBaoYue", home);
+        game.Instance("PlatformSetting").IsShowedChangXiangGift = true;
+        game.Instance("HomeBox").SetChangXiangButton();
+        Assert.Contains("btnChangXiang", game.Do("show HomeBox"));
 
         game.Instance("PayBuild.PayBuildPayManage").SetPaidForTest();
         string bought = game.Do("send HomeBox KuangFengOnClick\nwait 1\nshow PropNotEnoughBox\nsend PropNotEnoughBox BuyOnClick\nwait 1\nshow HomeBox");
@@ -41,7 +44,9 @@ public class HomeTests
         };
         foreach (var c in cases)
         {
-            var game = new GameSession(new { GuideState = "0", IsShowedMonthCardGift = "1", MonthCardGiftState = c.state, BuyMonthCardDate = c.date, MonthCardGiftAutoRenewState = c.renew, MonthCardGiftRewardsState = "1" });
+            var game = new GameSession(new { GuideState = "0", MonthCardGiftState = c.state, BuyMonthCardDate = c.date, MonthCardGiftAutoRenewState = c.renew, MonthCardGiftRewardsState = "1" });
+            game.Instance("PlatformSetting").IsShowedMonthCardGift = true;
+            game.Instance("HomeBox").SetMonthCardButton();
             string button = game.Do("show btnBaoYue");
             Assert.Contains("sprite=" + c.sprite, button);
             Assert.Equal(!c.collider, button.Contains("collider off"));
@@ -49,7 +54,7 @@ public class HomeTests
             Assert.Equal(c.stateAfter, game.Saved()["MonthCardGiftState"]);
             Assert.Equal(c.renew == "1" && c.date != month.ToString() ? "0" : "1", game.Saved()["MonthCardGiftRewardsState"]);
         }
-        var buy = new GameSession(new { GuideState = "0", IsShowedMonthCardGift = "1" });
+        var buy = new GameSession(new { GuideState = "0" });
         Assert.Contains("Gift_MonthCardGift Activate", buy.Do("send HomeBox BaoYueOnClick\nwait 1"));
         Assert.Contains("MonthCardBox001", buy.Do("show SecondCanvas"));
     }
@@ -65,6 +70,7 @@ public class HomeTests
         var saved = game.Saved();
         Assert.Equal("7000", saved["Prop0"]);
         Assert.Equal("1", saved["IsGetOrderReissueReward"]);
+        Assert.Equal("1", saved["ChangXiangGiftState"]);
 
         var again = new GameSession(saved);
         Assert.DoesNotContain("OrderReissueReward", again.Do("wait 1\nshow FifthCanvas"));
@@ -72,7 +78,7 @@ public class HomeTests
     }
 
     [Fact]
-    public void ReissueSkipsPayIndex14AndFillsTheSavedGunForOneKeyFullLevel()
+    public void ReissueSkipsPayIndex14AndGrantsAGunPackAndTheSavedGunsFullParts()
     {
         var skipped = new GameSession(new { GuideState = "0", IsHasOrderReissue = "1", OrderReissuePayIndex = "14" });
         Assert.DoesNotContain("OrderReissueReward", skipped.Do("wait 1\nshow FifthCanvas"));
@@ -80,5 +86,12 @@ public class HomeTests
         var full = new GameSession(new { GuideState = "0", IsHasOrderReissue = "1", OrderReissuePayIndex = "6", HaveGun = "11|12", OrderReissueOneKeyFullWeaponId = "12" });
         Assert.Contains("titleText \"一键满级\"", full.Do("show FifthCanvas\nquit"));
         Assert.Equal("5|5|5|5|5|5", full.Saved()["GunParts12"]);
+
+        var guns = new GameSession(new { GuideState = "0", IsHasOrderReissue = "1", OrderReissuePayIndex = "2", HaveGun = "11|22" });
+        Assert.DoesNotContain("btnJiaoCha", guns.Do("show HomeBox\nquit"));
+        var saved = guns.Saved();
+        Assert.Equal("11|22|41", saved["HaveGun"]);
+        Assert.Equal("120", saved["Prop1"]);
+        Assert.Equal("1", saved["JiaoCha"]);
     }
 }

@@ -4,7 +4,7 @@ using Xunit;
 
 public class MissionTests
 {
-    static string Zeros(int n, string first = "0") { return first + string.Concat(Enumerable.Repeat("|0", n - 1)); }
+    static string Slots(Func<int, int> value) { return string.Join("|", Enumerable.Range(0, 24).Select(value)); }
 
     [Fact]
     public void DailyTasksResetOnANewDayAndAClaimGrantsAndCountsTowardFinishAll()
@@ -50,9 +50,15 @@ public class MissionTests
         int[] ids = player.GetAchievementCurrentId();
         Assert.Equal(new[] { 2, 20 }, new[] { ids[0], ids[6] });
 
-        var last = new GameSession(new { GuideState = "0", AchievementId = "3|" + string.Join("|", Enumerable.Range(1, 23).Select(i => i * 3 + 1)), AchievementCount = Zeros(24, "10"), AchievementFinish = Zeros(24) });
-        string finished = last.Do("send HomeBox MissionOnClick\nwait 1\nsend MissionBox ChangeTab 1\nsend AchievementItem001 GetOnClick\nshow AchievementItem001");
+        // 收藏家 (slot 6) at its last row with the target reached, 升级达人 still at row 1
+        var last = new GameSession(new { GuideState = "0", AchievementId = Slots(i => i == 6 ? 21 : i * 3 + 1), AchievementCount = Slots(i => i == 6 ? 8 : 0), AchievementFinish = Slots(i => 0) });
+        string finished = last.Do("send HomeBox MissionOnClick\nwait 1\nsend MissionBox ChangeTab 1\nsend AchievementItem007 GetOnClick\nshow AchievementItem007");
         Assert.Contains("FinishContent", finished);
-        Assert.Equal(1, last.Instance("PlayerData").GetAchievementFinishState(0));
+        dynamic lastPlayer = last.Instance("PlayerData");
+        Assert.Equal(1, lastPlayer.GetAchievementFinishState(6));
+        dynamic lastChecker = last.Instance("AchievementCheckManager");
+        lastChecker.Check((dynamic)last.Enum("AchievementType", "Upgrade_Count"), 1);
+        lastChecker.Check((dynamic)Enum.ToObject(last.Type("AchievementType"), 7), 9);
+        Assert.Equal(new[] { 1, 8 }, new int[] { lastPlayer.GetAchievementCurrentCount(0), lastPlayer.GetAchievementCurrentCount(6) });
     }
 }

@@ -60,6 +60,8 @@ public class PackageTests
         Assert.Equal(3, amulets.AmuletArr[1].qualityId);
         Assert.Single(amulets.AmuletArr[1].extraHarvest);
         game.Do("send HomeBox EquipOnClick\nwait 1\nsend PackageBox ChangeTab 3\nsend PackageBox SellOnClick");
+        Assert.Contains("checkboxSprite", game.Do("show AmuletItem001"));
+        Assert.DoesNotContain("checkboxSprite", game.Do("show AmuletItem002"));
         Assert.Contains("sellCountText \"已选择1\"", game.Do("send AmuletItem001 ItemOnClick\nsend AmuletItem002 ItemOnClick\nshow sellCountText"));
         Assert.Contains("selectedSprite", game.Do("show AmuletItem001"));
         Assert.DoesNotContain("selectedSprite", game.Do("show AmuletItem002"));

@@ -21,6 +21,8 @@ public class TutorialTests
         Assert.Contains("Guide Step=5", blood);
         Assert.Contains("playerHpTran order=100", blood);
         Assert.True(game.Instance("GameData").IsPause);
+        Assert.Contains("GameCamera raycastMask=524288", game.Do("key Escape\nkey Escape\nkey Escape\nkey Escape\nshow GameCamera"));
+        Assert.False(game.HasQuit);
 
         Assert.Contains("Guide Step=6", game.Do("send GuideBox BloodOnClick"));
         Assert.DoesNotContain("Guide Step=7", game.Do("send GuideBox CameraOnDown\nsend GuideBox CameraOnUp"));

@@ -52,7 +52,10 @@ public class UpgradeTests
     {
         var game = OpenUpgradeBox(new { GuideState = "0" });
         Assert.Contains("BtnOneKey", game.Do("show UpgradeBox"));
-        Assert.Contains("UI_M1911001 rot=(0, ", game.Do("send UpgradeBox SlideOnDown\ndrag 50 0\nshow modelContainer"));
+        dynamic box = game.Instance("UpgradeBox");
+        float Turn(string command) { float before = box.CurGunModel.localEulerAngles.y; game.Do(command); return box.CurGunModel.localEulerAngles.y - before; }
+        float idle = Turn("wait 0.2"), right = Turn("drag 100 0 UpgradeBox SlideOnDown"), left = Turn("drag -100 0 UpgradeBox SlideOnDown");
+        Assert.True(right < -System.Math.Abs(idle) && left > System.Math.Abs(idle), $"idle {idle}, right {right}, left {left}");
         game.Instance("PayBuild.PayBuildPayManage").SetPaidForTest();
         string paid = game.Do("send UpgradeBox OneKeyFullLevelOnClick\nwait 1\nsend PropNotEnoughBox BuyOnClick\nwait 1\nshow UpgradeBox");
         Assert.Contains("Gift_OneKeyFullLevel Activate", paid);

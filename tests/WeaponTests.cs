@@ -24,6 +24,7 @@ public class WeaponTests
         Assert.Contains("UI_DesertEagle001", gun);
         Assert.Contains("BtnBuy", gun);
         Assert.Contains("BtnEquip", game.Do("send WeaponBox BuyOnClick\nshow WeaponBox"));
+        Assert.Contains("coinText [layer 11] \"500\"", game.Do("show PropertyBox"));
         Assert.Equal(500, game.Instance("PlayerData").GetPropCount((dynamic)game.Enum("PropType", "Coin")));
         Assert.Equal(new[] { 11, 12 }, ((List<int>)game.Instance("PlayerData").GetPlayerHaveGun()).ToArray());
 

@@ -207,6 +207,11 @@ namespace UnityEngine
 
         static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+        static GameObject Target(string path)
+        {
+            return (Find(path) ?? throw new ArgumentException("no active object at " + path)).gameObject;
+        }
+
         static void Command(string[] w)
         {
             switch (w[0])
@@ -216,16 +221,20 @@ namespace UnityEngine
                     Frame();
                     break;
                 case "send":
-                    var target = Find(w[1]) ?? throw new ArgumentException("no active object at " + w[1]);
-                    target.gameObject.SendMessage(w[2], w.Length > 3 ? w[3] : null);
+                    Target(w[1]).SendMessage(w[2], w.Length > 3 ? w[3] : null);
                     Frame();
                     break;
                 case "key": PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
-                case "drag": Drag(Number(w[1]), Number(w[2])); break;
+                case "drag":
+                    // tk2d sends the press to the item under the pointer while button 0 is held.
+                    Input.button0 = true;
+                    if (w.Length > 4) Target(w[3]).SendMessage(w[4], null);
+                    Drag(Number(w[1]), Number(w[2]));
+                    break;
                 case "wait": Run(Number(w[1])); break;
                 case "scene": LoadScene(w[1]); Frame(); break;
                 case "quit": Quit(); break;
-                default: Out.WriteLine("commands: show [path] | send <path> <Method> [arg] | key <KeyCode> | drag <dx> <dy> | wait <seconds> | scene <name> | quit"); break;
+                default: Out.WriteLine("commands: show [path] | send <path> <Method> [arg] | key <KeyCode> | drag <dx> <dy> [path Method] | wait <seconds> | scene <name> | quit"); break;
             }
         }
     }
