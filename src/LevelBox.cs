@@ -71,10 +71,6 @@ public class LevelBox : UIBoxBase
     /// </summary>
     private void DifficultyOnSelect(int index)
     {
-        if (!dropDownList[index].boxCollider.enabled)
-        {
-            return;
-        }
         AudioManager.Instance.PlaySound(SoundName.Click, 1f);
         difficultyId = dropDownList[index].Index + 1;
         SetLevelData();

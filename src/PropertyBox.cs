@@ -23,49 +23,11 @@ public class PropertyBox : UIBoxBase
     }
 
     /// <summary>
-    /// 移到当前界面的层（与EventLayerManager的对应关系相同），并刷新数量
+    /// 移到当前界面所在的层，并刷新数量
     /// </summary>
     public void ChangeLayer(UIBoxType boxType)
     {
-        string layerName = null;
-        switch (boxType)
-        {
-            case UIBoxType.HomeBox:
-            case UIBoxType.FriendBox:
-            case UIBoxType.PropertyBox:
-            case UIBoxType.GamePlayerUI:
-            case UIBoxType.PauseBox:
-                layerName = "UI";
-                break;
-            case UIBoxType.PackageBox:
-            case UIBoxType.MissionBox:
-            case UIBoxType.LevelBox:
-            case UIBoxType.SettingBox:
-            case UIBoxType.ScoreBox:
-            case UIBoxType.RebornBox:
-                layerName = "First";
-                break;
-            case UIBoxType.LevelInfoBox:
-            case UIBoxType.MonthCardBox:
-            case UIBoxType.RewardBox:
-                layerName = "Second";
-                break;
-            case UIBoxType.WeaponBox:
-            case UIBoxType.UpgradeBox:
-                layerName = "Third";
-                break;
-            case UIBoxType.ShopBox:
-                layerName = "Fourth";
-                break;
-            case UIBoxType.GuideBox:
-            case UIBoxType.WaitForPanel:
-                layerName = "Guide";
-                break;
-            default:
-                layerName = "Fifth";
-                break;
-        }
-        Util.ChangeLayer(transform, LayerMask.NameToLayer(layerName), true);
+        Util.ChangeLayer(transform, UIManager.Instance.m_BoxDict[boxType].gameObject.layer, true);
         RefreshCount();
     }
 

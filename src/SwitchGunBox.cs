@@ -28,7 +28,7 @@ public class SwitchGunBox : UIBoxBase
     {
         base.Show();
         List<int> equipList = SingletonBase<PlayerData>.Instance.GetWeaponEquip();
-        for (int i = 0; i < equipList.Count && i < nameTextArr.Length; i++)
+        for (int i = 0; i < equipList.Count; i++)
         {
             iconSpriteArr[i].SetSprite(SingletonBase<GunData>.Instance.GetIconName(equipList[i]));
             nameTextArr[i].text = SingletonBase<GunData>.Instance.GetGunName(equipList[i]);

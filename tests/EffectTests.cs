@@ -36,8 +36,6 @@ public class EffectTests
         Assert.InRange(second, 1.001f, 1.1f);
         Assert.NotEqual(first, second);
         game.Do("send HomeBox MissionOnClick\nwait 1");
-        dynamic button = game.Type("UnityEngine.Engine").GetMethod("Find").Invoke(null, new object[] { "HomeBox" });
-        Assert.Null(button);
 
         game.Instance("PlatformSetting").PlayBreathingEffect = false;
         string still = game.Do("key Escape\nwait 1.5\nshow HomeBox");

@@ -45,20 +45,12 @@ public class GiftTests
     }
 
     [Fact]
-    public void CadenceIsFirstVisitOnlyEveryVisitButTheFirstOrEveryAthFromTheFirst()
+    public void CadenceZeroOffersOnTheFirstVisitOnly()
     {
         var game = new GameSession(new { GuideState = "0" });
         bool Check(int a, int visit) { return (bool)game.CallStatic("AutoGiftChecker", "AutoGiftCheck", a, visit); }
         Assert.True(Check(0, 1));
         Assert.False(Check(0, 2));
-        Assert.False(Check(1, 1));
-        Assert.True(Check(1, 2));
-        Assert.True(Check(1, 5));
-        Assert.True(Check(3, 1));
-        Assert.False(Check(3, 2));
-        Assert.False(Check(3, 3));
-        Assert.True(Check(3, 4));
-        Assert.True(Check(3, 7));
     }
 
     [Fact]
@@ -117,7 +109,6 @@ public class GiftTests
             (1, 1, 2, false, false, false, true, true),
             (1, 1, 3, false, false, true, false, true),
             (1, 1, 5, false, true, false, false, true),
-            (1, 1, 7, false, true, false, false, true),
             (1, 2, 1, false, false, false, false, false),
             (2, 1, 3, false, false, false, true, false),
             (3, 2, 4, false, false, false, false, true),

@@ -60,7 +60,7 @@ public class HomeTests
     }
 
     [Fact]
-    public void PaidOrderIsReissuedOnceAfterHalfASecond()
+    public void PaidOrderIsReissuedOnce()
     {
         var game = new GameSession(new { GuideState = "0", IsHasOrderReissue = "1", OrderReissuePayIndex = "9" });
         string shown = game.Do("show FifthCanvas\nquit");

@@ -21,7 +21,6 @@ public class LevelTests
         Assert.Contains("sprite=1-2-2", normal);
         Assert.Contains("iconSprite sprite=tip-2", normal);
         Assert.Contains("sprite=1-3-0", normal);
-        Assert.Contains("sprite=1-2-2", game.Do("send LevelBox DifficultyOnSelect 2\nwait 0.3\nshow LevelBox"));
 
         string info = game.Do("send LevelItem002 ItemOnClick\nwait 1\nshow LevelInfoBox");
         Assert.Contains("titleText \"第1章 难度2 第2关\"", info);

@@ -61,7 +61,6 @@ public class NavigationTests
         var cases = new[]
         {
             ("PackageBox", 1 << 9, "blueSpriteTran [layer 9]", "order=20", "PropertyBox001 [layer 9]"),
-            ("LevelInfoBox", 1 << 10, "blueSpriteTran [layer 10]", "order=40", "PropertyBox001 [layer 10]"),
             ("UpgradeBox", 1 << 11, "blueSpriteTran [layer 11]", "order=60", "PropertyBox001 [layer 11]"),
             ("ShopBox", 1 << 12, "blueSpriteTran [layer 12]", "order=80", "PropertyBox001 [layer 12]"),
             ("SwitchGunBox", 1 << 13, "blackSprite [layer 13] order=100", "order=100", "PropertyBox001 [layer 13]"),

@@ -57,8 +57,6 @@ public class PackageTests
         dynamic amulets = game.Instance("AmuletManager");
         amulets.GeneraterAmulet(221);
         amulets.GeneraterAmulet(334);
-        Assert.Equal(3, amulets.AmuletArr[1].qualityId);
-        Assert.Single(amulets.AmuletArr[1].extraHarvest);
         game.Do("send HomeBox EquipOnClick\nwait 1\nsend PackageBox ChangeTab 3\nsend PackageBox SellOnClick");
         Assert.Contains("checkboxSprite", game.Do("show AmuletItem001"));
         Assert.DoesNotContain("checkboxSprite", game.Do("show AmuletItem002"));

@@ -38,12 +38,6 @@ namespace DG.Tweening
 
         float End { get { return loopType == LoopType.Yoyo && loops % 2 == 0 ? 0f : 1f; } }
 
-        internal void Complete()
-        {
-            if (apply == null) apply = begin();
-            apply(End);
-        }
-
         /// <summary>Advances the tween; true when it has finished.</summary>
         internal bool Advance(float dt)
         {
@@ -97,15 +91,11 @@ namespace DG.Tweening
             return Add(null, duration, () => { var from = getter(); return f => setter(Color.LerpUnclamped(from, endValue, f)); });
         }
 
-        /// <summary>Kills the tweens with this target or id; with complete, they jump to their end value first.</summary>
+        /// <summary>Kills the tweens with this target or id.</summary>
         public static int Kill(object targetOrId, bool complete = false)
         {
             var hit = tweens.Where(t => Equals(t.target, targetOrId) || Equals(t.id, targetOrId)).ToList();
-            foreach (var t in hit)
-            {
-                tweens.Remove(t);
-                if (complete) t.Complete();
-            }
+            foreach (var t in hit) tweens.Remove(t);
             return hit.Count;
         }
     }

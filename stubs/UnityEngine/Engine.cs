@@ -51,7 +51,7 @@ namespace UnityEngine
                 if (!b.started && Running(b)) { b.started = true; Call(b, "Start"); }
             foreach (var b in live)
                 if (b.started && Running(b)) Call(b, "Update");
-            foreach (var co in routines.Where(c => c.waitFor == null ? c.frame <= frameCount : c.waitFor is WaitForSeconds && c.until <= Time.time).ToList())
+            foreach (var co in routines.Where(c => c.waitFor == null && c.frame <= frameCount).ToList())
                 Step(co);
             foreach (var i in invokes.Where(i => i.time <= Time.time + 1e-4f).ToList())
             {
@@ -66,7 +66,7 @@ namespace UnityEngine
             Input.mouseDelta = Vector3.zero;
         }
 
-        static bool Running(Behaviour b) { return b.enabled && b.gameObject.activeInHierarchy; }
+        static bool Running(Behaviour b) { return b.gameObject.activeInHierarchy; }
 
         public static void Run(float seconds)
         {
@@ -114,7 +114,6 @@ namespace UnityEngine
             var current = co.routine.Current;
             co.waitFor = current is WaitForEndOfFrame ? endOfFrame : current;
             co.frame = frameCount + 1;
-            if (current is WaitForSeconds w) co.until = Time.time + w.seconds;
         }
 
         internal static void StopRoutines(Behaviour owner) { routines.RemoveAll(c => c.owner == owner); }

@@ -139,26 +139,13 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool isEnabled = true;
         internal bool awoken, enabledCalled, started;
-        public bool enabled
-        {
-            get { return isEnabled; }
-            set
-            {
-                if (isEnabled == value) return;
-                isEnabled = value;
-                if (!gameObject.activeInHierarchy || !awoken) return;
-                if (value) { enabledCalled = true; Engine.Call(this, "OnEnable"); }
-                else Deactivate();
-            }
-        }
 
         internal void Activate()
         {
             if (destroyed) return;
             if (!awoken) { awoken = true; Engine.behaviours.Add(this); Engine.Call(this, "Awake"); }
-            if (isEnabled && !enabledCalled && gameObject.activeInHierarchy) { enabledCalled = true; Engine.Call(this, "OnEnable"); }
+            if (!enabledCalled && gameObject.activeInHierarchy) { enabledCalled = true; Engine.Call(this, "OnEnable"); }
         }
 
         internal void Deactivate()
@@ -186,16 +173,9 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal object waitFor;
         internal int frame;
-        internal float until;
     }
 
-    public class YieldInstruction { }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
+    public sealed class WaitForEndOfFrame { }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute

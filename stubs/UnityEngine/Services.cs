@@ -9,7 +9,7 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, A, Escape }
+    public enum KeyCode { A, Escape }
 
     public static class Input
     {

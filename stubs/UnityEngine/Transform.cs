@@ -18,7 +18,6 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get { return new Quaternion { euler = localEulerAngles }; }
             set { localEulerAngles = value.euler; }
         }
 
