@@ -72,19 +72,7 @@ public class AchievementCheckManager : MonoSingletonBase<AchievementCheckManager
         }
 
         //初始化已完成状态容器
-        finishStateHashSet.Clear();
-        int[] finishStateArr = SingletonBase<PlayerData>.Instance.GetAchievementFinishState();
-        if (finishStateArr != null)
-        {
-            for (int i = 0; i < finishStateArr.Length; i++)
-            {
-                //存已完成项的当前编号
-                if (finishStateArr[i] == 1)
-                {
-                    finishStateHashSet.Add(currentIdArr[i]);
-                }
-            }
-        }
+        RefreshFinishState(SingletonBase<PlayerData>.Instance.GetAchievementFinishState());
     }
     /// <summary>
     /// 刷新当前编号数据
