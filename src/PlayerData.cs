@@ -133,12 +133,22 @@ public class PlayerData : SingletonBase<PlayerData>
 
     public void AddPropCount(PropType propType, int count)
     {
-        PlayerPrefs.SetInt("Prop" + (int)propType, GetPropCount(propType) + count);
+        SetPropCount(propType, GetPropCount(propType) + count);
     }
 
     public void ReducePropCount(PropType propType, int count)
     {
-        PlayerPrefs.SetInt("Prop" + (int)propType, GetPropCount(propType) - count);
+        SetPropCount(propType, GetPropCount(propType) - count);
+    }
+
+    private void SetPropCount(PropType propType, int count)
+    {
+        PlayerPrefs.SetInt("Prop" + (int)propType, count);
+        //金币和钻石栏立即显示新数量
+        if (PropertyBox.Instance != null)
+        {
+            PropertyBox.Instance.RefreshCount();
+        }
     }
 
     public string GetPropEquip() { return PlayerPrefs.GetString("PropEquip"); }

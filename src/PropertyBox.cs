@@ -31,15 +31,7 @@ public class PropertyBox : UIBoxBase
         RefreshCount();
     }
 
-    /// <summary>
-    /// 购买、升级、领奖后立即显示存档中的数量
-    /// </summary>
-    private void Update()
-    {
-        RefreshCount();
-    }
-
-    private void RefreshCount()
+    public void RefreshCount()
     {
         coinText.text = SingletonBase<PlayerData>.Instance.GetPropCount(PropType.Coin).ToString();
         jewelText.text = SingletonBase<PlayerData>.Instance.GetPropCount(PropType.Jewel).ToString();
