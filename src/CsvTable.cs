@@ -62,8 +62,7 @@ public class CsvTable<T> : SingletonBase<T> where T : class, new()
 
     protected int[] GetIntArr(int id, string column)
     {
-        string text = GetString(id, column);
-        return text == string.Empty ? new int[0] : text.Split('|').Select(int.Parse).ToArray();
+        return Util.ParseIntArr(GetString(id, column));
     }
 
     protected Vector3 GetVector3(int id, string column)

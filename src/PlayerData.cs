@@ -40,8 +40,7 @@ public class PlayerData : SingletonBase<PlayerData>
 
     private int[] GetArr(string key, string defaultValue = "")
     {
-        string text = PlayerPrefs.GetString(key, defaultValue);
-        return text == string.Empty ? new int[0] : text.Split('|').Select(int.Parse).ToArray();
+        return Util.ParseIntArr(PlayerPrefs.GetString(key, defaultValue));
     }
 
     private void SetArr(string key, IEnumerable<int> arr)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using PathologicalGames;
 using UnityEngine;
 
@@ -17,6 +18,14 @@ public class Util
                 ChangeLayer(child, layer, true);
             }
         }
+    }
+
+    /// <summary>
+    /// 解析以“|”连接的整数（存档和数据表的数组），空串为空数组
+    /// </summary>
+    public static int[] ParseIntArr(string text)
+    {
+        return text == string.Empty ? new int[0] : text.Split('|').Select(int.Parse).ToArray();
     }
 
     /// <summary>
