@@ -23,12 +23,11 @@ public class PropertyBox : UIBoxBase
     }
 
     /// <summary>
-    /// 移到当前界面所在的层，并刷新数量
+    /// 移到当前界面所在的层
     /// </summary>
     public void ChangeLayer(UIBoxType boxType)
     {
         Util.ChangeLayer(transform, UIManager.Instance.m_BoxDict[boxType].gameObject.layer, true);
-        RefreshCount();
     }
 
     public void RefreshCount()
