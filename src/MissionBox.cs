@@ -58,10 +58,7 @@ public class MissionBox : UIBoxBase
     public override void ChangeTab(int tabIndex)
     {
         base.ChangeTab(tabIndex);
-        for (int i = 0; i < tabList.Count; i++)
-        {
-            tabList[i].SetTabState(i == tabIndex);
-        }
+        Util.SelectTab(tabList, tabIndex);
         dailyContent.SetActive(tabIndex == 0);
         achievementContent.SetActive(tabIndex == 1);
     }

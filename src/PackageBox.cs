@@ -38,10 +38,7 @@ public class PackageBox : UIBoxBase
     public override void ChangeTab(int tabIndex)
     {
         base.ChangeTab(tabIndex);
-        for (int i = 0; i < tabList.Count; i++)
-        {
-            tabList[i].SetTabState(i == tabIndex);
-        }
+        Util.SelectTab(tabList, tabIndex);
         gunBox.gameObject.SetActive(tabIndex == 0);
         propContainer.gameObject.SetActive(tabIndex == 1);
         materialContainer.gameObject.SetActive(tabIndex == 2);

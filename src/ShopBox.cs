@@ -57,10 +57,7 @@ public class ShopBox : UIBoxBase
     public override void ChangeTab(int tabIndex)
     {
         base.ChangeTab(tabIndex);
-        for (int i = 0; i < tabList.Count; i++)
-        {
-            tabList[i].SetTabState(i == tabIndex);
-        }
+        Util.SelectTab(tabList, tabIndex);
         coinContainer.gameObject.SetActive(tabIndex == (int)ShopType.Coin);
         giftContainer.gameObject.SetActive(tabIndex == (int)ShopType.Gift);
     }

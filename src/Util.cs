@@ -56,4 +56,15 @@ public class Util
         }
         return tabList;
     }
+
+    /// <summary>
+    /// 选中第tabIndex个选项卡，其余取消选中
+    /// </summary>
+    public static void SelectTab(List<TabItem> tabList, int tabIndex)
+    {
+        for (int i = 0; i < tabList.Count; i++)
+        {
+            tabList[i].SetTabState(i == tabIndex);
+        }
+    }
 }
