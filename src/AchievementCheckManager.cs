@@ -161,13 +161,13 @@ public class AchievementCheckManager : MonoSingletonBase<AchievementCheckManager
                                     //累计
                                     currentProgress += count;
                                     // A cumulative achievement adds to the stored count. A
-                                    // non-cumulative one replaces it with this count.
+                                    // non-cumulative one keeps the higher of the stored count and this one.
                                     UpdateState(k,currentProgress);
                                 }
                                 else
                                 {
                                     //不累计     
-                                    UpdateState(k,count);
+                                    UpdateState(k,Math.Max(currentProgress, count));
                                 }
                             }
                         }

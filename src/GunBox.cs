@@ -92,6 +92,14 @@ public class GunBox : UIPackageBase
         CurGunId = haveGunList[0];
     }
 
+    // The PlayerData singleton outlives the scene, so a destroyed box stops listening.
+    void OnDestroy()
+    {
+        SingletonBase<PlayerData>.Instance.WeaponStateChangeEvent -= WeaponStateChange;
+        SingletonBase<PlayerData>.Instance.HaveGunChangeEvent -= HaveGunChange;
+        SingletonBase<PlayerData>.Instance.GunPartsLevelChangeEvent -= GunPartsLevelChange;
+    }
+
     private void SetGunData(int gunId)
     {
         gunDetailBox.SetData(gunId);

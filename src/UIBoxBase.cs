@@ -46,12 +46,13 @@ public class UIBoxBase : TabBase
             return;
         }
 
-        // Only the first effect gets the callback, so the box deactivates once that one tween
-        // finishes rewinding, not when the last one does.
+        // Only the first effect that tweens gets the callback, so the box deactivates once that
+        // one finishes rewinding, not when the last one does.
         UIDotweenEffect[] mUIDotweenEffect = this.gameObject.GetComponentsInChildren<UIDotweenEffect>();
+        int first = System.Array.FindIndex(mUIDotweenEffect, e => e.useTime > 0);
         for (int i = 0; i < mUIDotweenEffect.Length; i++)
         {
-            if(i==0)
+            if(i==first)
                 mUIDotweenEffect[i].DotweenEffectRewind(HideCallBack);
             else
                 mUIDotweenEffect[i].DotweenEffectRewind();
@@ -79,9 +80,10 @@ public class UIBoxBase : TabBase
         }
         
         UIDotweenEffect[] mUIDotweenEffect = this.gameObject.GetComponentsInChildren<UIDotweenEffect>();
+        int first = System.Array.FindIndex(mUIDotweenEffect, e => e.useTime > 0);
         for (int i = 0; i < mUIDotweenEffect.Length; i++)
         {
-            if (i == 0)
+            if (i == first)
                 mUIDotweenEffect[i].DotweenEffectRewind(HideCallBack);
             else
                 mUIDotweenEffect[i].DotweenEffectRewind();

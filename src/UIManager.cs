@@ -233,6 +233,12 @@ public class UIManager : MonoBehaviour
         {
             CurrentStackPeekUIBoxType = boxStack.Peek();
         }
+        else
+        {
+            // As Back does, an emptied stack returns to the home box.
+            Show(UIBoxType.HomeBox);
+            return;
+        }
 
         CurrentUIBoxType = CurrentStackPeekUIBoxType;
 

@@ -166,6 +166,14 @@ public class UpgradeBox : UIBoxBase
         CurGunTabItem = gunTabDict[0];
     }
 
+    // The PlayerData singleton outlives the scene, so a destroyed box stops listening.
+    void OnDestroy()
+    {
+        PlayerData.Instance.HaveGunChangeEvent -= HaveGunChange;
+        PlayerData.Instance.WeaponStateChangeEvent -= WeaponStateChange;
+        PlayerData.Instance.GunPartsLevelChangeEvent -= GunPartsLevelChange;
+    }
+
     void ScrollChange(tk2dUIScrollableArea uiScrollArea)
     {
         // When everything fits, the arrows stay as hidden by Init or HaveGunChange.

@@ -267,6 +267,13 @@ public class WeaponBox : UIBoxBase
         InitData();
     }
 
+    // The PlayerData singleton outlives the scene, so a destroyed box stops listening.
+    void OnDestroy()
+    {
+        SingletonBase<PlayerData>.Instance.WeaponStateChangeEvent -= WeaponStateChange;
+        SingletonBase<PlayerData>.Instance.HaveGunChangeEvent -= HaveGunChange;
+    }
+
     private void InitData()
     {
         int gunDataCount = SingletonBase<GunData>.Instance.GetDataRow();

@@ -39,7 +39,7 @@ public class MissionTests
         checker.Check((dynamic)game.Enum("AchievementType", "Upgrade_Count"), 1);
         checker.Check((dynamic)Enum.ToObject(game.Type("AchievementType"), 7), 3);
         checker.Check((dynamic)Enum.ToObject(game.Type("AchievementType"), 7), 2);
-        Assert.Equal(2, player.GetAchievementCurrentCount(6));
+        Assert.Equal(3, player.GetAchievementCurrentCount(6));
         Assert.Contains("BtnContent", game.Do("show AchievementItem007"));
 
         string next = game.Do("send AchievementItem001 GetOnClick\nsend AchievementItem007 GetOnClick\nshow AchievementItem001\nshow AchievementItem007");

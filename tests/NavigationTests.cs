@@ -37,7 +37,7 @@ public class NavigationTests
     }
 
     [Fact]
-    public void ClearStackOpensANewRootAndGoHomeReturns()
+    public void ClearStackOpensANewRootAndGoHomeOrHidingItReturns()
     {
         var game = new GameSession(new { GuideState = "0" });
         dynamic ui = game.Instance("UIManager");
@@ -49,6 +49,29 @@ public class NavigationTests
         Assert.Equal("HomeBox", ui.boxStack.Peek().ToString());
         Assert.DoesNotContain("MissionBox", game.Do("show FirstCanvas"));
         Assert.Contains("HomeBox001", game.Do("show UICanvas"));
+
+        game.Do("send HomeBox MissionOnClick\nwait 1");
+        ui.Hide((dynamic)game.Enum("UIBoxType", "MissionBox"));
+        game.Do("wait 1");
+        Assert.Equal("HomeBox", ui.CurrentUIBoxType.ToString());
+        Assert.DoesNotContain("MissionBox", game.Do("show FirstCanvas"));
+        Assert.Contains("HomeBox001", game.Do("show UICanvas"));
+        game.Do("key Escape");
+        Assert.True(game.HasQuit);
+    }
+
+    [Fact]
+    public void BackClosesABoxWhoseFirstEffectDoesNotTween()
+    {
+        var game = new GameSession(new { GuideState = "0" });
+        game.Do("send HomeBox MissionOnClick\nwait 1");
+        dynamic box = game.Instance("MissionBox");
+        box.gameObject.GetComponent(game.Type("UIDotweenEffect")).useTime = 0f;
+        dynamic child = System.Activator.CreateInstance(game.Type("UnityEngine.GameObject"), "fx");
+        child.transform.SetParent(box.transform);
+        child.AddComponent(game.Type("UIDotweenEffect")).useTime = 0.3f;
+        game.Do("key Escape\nwait 1");
+        Assert.DoesNotContain("MissionBox", game.Do("show FirstCanvas"));
     }
 
     [Fact]

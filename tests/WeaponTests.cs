@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Xunit;
 
 public class WeaponTests
@@ -13,7 +16,12 @@ public class WeaponTests
     [Fact]
     public void TabsPerTypeInUseAndBuyingWithEnoughCoinsAddsTheGun()
     {
-        var game = OpenWeaponBox(new { GuideState = "0" });
+        var game = new GameSession(new { GuideState = "0" });
+        // the boxes of a reloaded scene replace the old ones' handlers, not add to them
+        int[] Handlers() { return new[] { "WeaponStateChangeEvent", "HaveGunChangeEvent", "GunPartsLevelChangeEvent" }.Select(name => ((Delegate)game.Type("PlayerData").GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game.Instance("PlayerData"))).GetInvocationList().Length).ToArray(); }
+        int[] before = Handlers();
+        game.Do("scene UIScene\nwait 1\nsend HomeBox EquipOnClick\nwait 1\nsend gunBox WeaponOnClick\nwait 1");
+        Assert.Equal(before, Handlers());
         string shop = game.Do("show WeaponBox");
         foreach (var type in new[] { "手枪", "冲锋枪", "步枪", "狙击枪" }) Assert.Contains("titleText [layer 11] \"" + type + "\"", shop);
         Assert.DoesNotContain("P90", game.Do("send WeaponBox ChangeTab 2\nshow WeaponItem002"));

@@ -40,6 +40,7 @@ namespace UnityEngine
             go.transform.Detach();
             Engine.roots.Remove(go);
             foreach (var t in go.transform.Subtree()) { t.gameObject.destroyed = true; foreach (var c in t.gameObject.components) c.destroyed = true; }
+            foreach (var b in go.transform.Subtree().SelectMany(t => t.gameObject.components).OfType<Behaviour>().Where(b => b.awoken)) Engine.Call(b, "OnDestroy");
         }
 
         public static void DontDestroyOnLoad(Object obj)
