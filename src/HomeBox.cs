@@ -38,6 +38,16 @@ public class HomeBox : UIBoxBase {
         SetMonthCardButton();
     }
 
+    // The PlayerData singleton outlives the scene, so a destroyed box stops listening.
+    void OnDestroy()
+    {
+        SingletonBase<PlayerData>.Instance.TimeLimitChangeEvent -= TimeLimitStateChange;
+        SingletonBase<PlayerData>.Instance.JiaoChaChangeEvent -= JiaoChaStateChange;
+        SingletonBase<PlayerData>.Instance.KuangFengChangeEvent -= KuangFengStateChange;
+        SingletonBase<PlayerData>.Instance.ChangXiangChangeEvent -= ChangXiangStateChange;
+        SingletonBase<PlayerData>.Instance.MonthCardChangeEvent -= MonthCardLimitStateChange;
+    }
+
     public void SetTipState()
     {
         int dailyCount = MissionBox.Instance.CheckDailyCount();

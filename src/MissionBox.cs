@@ -55,6 +55,13 @@ public class MissionBox : UIBoxBase
         HomeBox.Instance.SetTipState();
     }
 
+    // The GameData singleton outlives the scene, so a destroyed box stops listening.
+    void OnDestroy()
+    {
+        SingletonBase<GameData>.Instance.DailyChangeEvent -= DailyChange;
+        SingletonBase<GameData>.Instance.AchievementChangeEvent -= AchievementChange;
+    }
+
     public override void ChangeTab(int tabIndex)
     {
         base.ChangeTab(tabIndex);

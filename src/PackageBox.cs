@@ -35,6 +35,12 @@ public class PackageBox : UIBoxBase
         ChangeTab(0);
     }
 
+    // The PlayerData singleton outlives the scene, so a destroyed box stops listening.
+    void OnDestroy()
+    {
+        SingletonBase<PlayerData>.Instance.AmuletEditStateChangeEvent -= AmuletEditStateChange;
+    }
+
     public override void ChangeTab(int tabIndex)
     {
         base.ChangeTab(tabIndex);

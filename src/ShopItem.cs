@@ -124,6 +124,15 @@ public class ShopItem : MonoBehaviour {
         buyText.text = SingletonBase<ShopData>.Instance.GetCost(index)+"元购买";
     }
 
+    // The PlayerData singleton outlives the scene, so a destroyed item stops listening.
+    void OnDestroy()
+    {
+        SingletonBase<PlayerData>.Instance.NewPlayerChangeEvent -= GiftStateChange;
+        SingletonBase<PlayerData>.Instance.KuangFengChangeEvent -= GiftStateChange;
+        SingletonBase<PlayerData>.Instance.JiaoChaChangeEvent -= GiftStateChange;
+        SingletonBase<PlayerData>.Instance.DoubleCoinChangeEvent -= CoinStateChange;
+    }
+
     void SetContentVisible()
     {
         oneContent.SetActive(shopContentType == ShopContentType.One);

@@ -17,8 +17,8 @@ public class WeaponTests
     public void TabsPerTypeInUseAndBuyingWithEnoughCoinsAddsTheGun()
     {
         var game = new GameSession(new { GuideState = "0" });
-        // the boxes of a reloaded scene replace the old ones' handlers, not add to them
-        int[] Handlers() { return new[] { "WeaponStateChangeEvent", "HaveGunChangeEvent", "GunPartsLevelChangeEvent" }.Select(name => ((Delegate)game.Type("PlayerData").GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game.Instance("PlayerData"))).GetInvocationList().Length).ToArray(); }
+        // the boxes of a reloaded scene replace the old ones' handlers on the save's and data's events, not add to them
+        int[] Handlers() { return new[] { "PlayerData", "GameData" }.SelectMany(type => game.Type(type).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)).Select(f => ((Delegate)f.GetValue(game.Instance(type)))?.GetInvocationList().Length ?? 0)).ToArray(); }
         int[] before = Handlers();
         game.Do("scene UIScene\nwait 1\nsend HomeBox EquipOnClick\nwait 1\nsend gunBox WeaponOnClick\nwait 1");
         Assert.Equal(before, Handlers());
