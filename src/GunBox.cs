@@ -164,7 +164,7 @@ public class GunBox : UIPackageBase
 
     private void GunPartsLevelChange(int gunId, int index, int level)
     {
-        SetGunData(gunId);
+        SetGunData(CurGunId);
     }    
 
     private void WeaponOnClick()

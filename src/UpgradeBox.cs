@@ -284,11 +284,11 @@ public class UpgradeBox : UIBoxBase
     }
 
     /// <summary>
-    /// The whole gun view is rebuilt for the given id, which respawns the model via SetGunData.
+    /// The current gun's view is rebuilt, also when another gun changed, respawning the model.
     /// </summary>
     void GunPartsLevelChange(int gunId, int index, int level)
     {
-        SetGunData(gunId);
+        SetGunData(CurGunId);
     }
 
     public override void Show()

@@ -84,7 +84,8 @@ public class HomeTests
         Assert.DoesNotContain("OrderReissueReward", skipped.Do("wait 1\nshow FifthCanvas"));
 
         var full = new GameSession(new { GuideState = "0", IsHasOrderReissue = "1", OrderReissuePayIndex = "6", HaveGun = "11|12", OrderReissueOneKeyFullWeaponId = "12" });
-        Assert.Contains("titleText \"一键满级\"", full.Do("show FifthCanvas\nquit"));
+        Assert.Contains("titleText \"一键满级\"", full.Do("show FifthCanvas"));
+        Assert.Contains("BtnCoin", full.Do("key Escape\nsend HomeBox EquipOnClick\nwait 1\nsend gunBox UpgradeOnClick\nwait 1\nshow UpgradeBox\nquit"));
         Assert.Equal("5|5|5|5|5|5", full.Saved()["GunParts12"]);
 
         var guns = new GameSession(new { GuideState = "0", IsHasOrderReissue = "1", OrderReissuePayIndex = "2", HaveGun = "11|22" });

@@ -34,6 +34,10 @@ public class UpgradeTests
         Assert.Equal(new[] { 1, 1, 0, 0, 0, 0 }, (int[])player.GetGunPartsLevel(11));
         Assert.Equal(18, player.GetPropCount((dynamic)game.Enum("PropType", "Jewel")));
         Assert.Equal(2, player.GetAchievementCurrentCount(0));
+
+        string package = game.Do("send UpgradeBox ChangeTab 12\nsend UpgradeBox CoinUpgradeOnClick\nkey Escape\nwait 1\nshow gunBox");
+        Assert.Contains("levelText \"等级: 3/31\"", package);
+        Assert.Contains("BtnHaveEquip", package);
     }
 
     [Fact]
