@@ -26,7 +26,7 @@ public class GunData : CsvTable<GunData>
     public float GetClipSize(int id) { return GetFloat(id, "clipSize"); }
     public float GetClipSizeGrowthValue(int id) { return GetFloat(id, "clipSizeGrowth"); }
     public float GetShootingSpeed(int id) { return GetFloat(id, "shootingSpeed"); }
-    public float GetShootingSpeeGrowthValue(int id) { return GetFloat(id, "shootingSpeedGrowth"); }
+    public float GetShootingSpeedGrowthValue(int id) { return GetFloat(id, "shootingSpeedGrowth"); }
     public float GetReloadSpeed(int id) { return GetFloat(id, "reloadSpeed"); }
     public float GetReloadSpeedGrowthValue(int id) { return GetFloat(id, "reloadSpeedGrowth"); }
     public float GetGunStability(int id) { return GetFloat(id, "stability"); }

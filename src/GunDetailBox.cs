@@ -41,7 +41,7 @@ public class GunDetailBox : MonoBehaviour
         float maxClipSize = clipSize * Mathf.Pow(1 + clipSizeGrowth, maxLevel);
 
         float shootingSpeed = SingletonBase<GunData>.Instance.GetShootingSpeed(gunId);
-        float shootingSpeedGrowthValue = SingletonBase<GunData>.Instance.GetShootingSpeeGrowthValue(gunId);
+        float shootingSpeedGrowthValue = SingletonBase<GunData>.Instance.GetShootingSpeedGrowthValue(gunId);
         float maxShootingSpeed = shootingSpeed * Mathf.Pow(1 + shootingSpeedGrowthValue, maxLevel);
 
         float reloadSpeed = SingletonBase<GunData>.Instance.GetReloadSpeed(gunId);
@@ -59,8 +59,8 @@ public class GunDetailBox : MonoBehaviour
         /**改为读取经过武器部件加成后的值**/
         int[] gunPartsLevel = SingletonBase<PlayerData>.Instance.GetGunPartsLevel(gunId);
         float curGunDamage = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurDamage(gunId, gunPartsLevel);
-        float curGunShootingSpeed = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurShoootingSpeed(gunId, gunPartsLevel);
-        float curGunClipSize = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurClipSze(gunId, gunPartsLevel);
+        float curGunShootingSpeed = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurShootingSpeed(gunId, gunPartsLevel);
+        float curGunClipSize = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurClipSize(gunId, gunPartsLevel);
         float curGunReloadSpeed = SingletonBase<GunPartsAddtionData>.Instance.GetGunCurReloadSpeed(gunId, gunPartsLevel);
 
         // Stability and distance are read without part bonuses, so their bars show the base value

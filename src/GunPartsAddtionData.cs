@@ -23,9 +23,9 @@ public class GunPartsAddtionData : CsvTable<GunPartsAddtionData>
         return GetStat(GunData.Instance.GetGunDamage(gunId), GunData.Instance.GetDamageGrowthValue(gunId), "Damage", partsLevel);
     }
 
-    public float GetGunCurShoootingSpeed(int gunId, int[] partsLevel)
+    public float GetGunCurShootingSpeed(int gunId, int[] partsLevel)
     {
-        return GetStat(GunData.Instance.GetShootingSpeed(gunId), GunData.Instance.GetShootingSpeeGrowthValue(gunId), "ShootingSpeed", partsLevel);
+        return GetStat(GunData.Instance.GetShootingSpeed(gunId), GunData.Instance.GetShootingSpeedGrowthValue(gunId), "ShootingSpeed", partsLevel);
     }
 
     public float GetGunCurStability(int gunId, int[] partsLevel)
@@ -38,7 +38,7 @@ public class GunPartsAddtionData : CsvTable<GunPartsAddtionData>
         return GetStat(GunData.Instance.GetGunShootingDistance(gunId), GunData.Instance.GetShootingDistanceGrowthValue(gunId), "ShootingDistance", partsLevel);
     }
 
-    public float GetGunCurClipSze(int gunId, int[] partsLevel)
+    public float GetGunCurClipSize(int gunId, int[] partsLevel)
     {
         return GetStat(GunData.Instance.GetClipSize(gunId), GunData.Instance.GetClipSizeGrowthValue(gunId), "ClipSize", partsLevel);
     }

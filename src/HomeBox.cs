@@ -59,7 +59,7 @@ public class HomeBox : UIBoxBase {
     {
         // The button shows only after that gift has been shown once and while its state is still
         // false.
-        btnChangXiang.SetActive(!SingletonBase<PlayerData>.Instance.GetChangXiangGiftState() && SingletonBase<PlayerData>.Instance.GetIsShowedChangXiangdGift());
+        btnChangXiang.SetActive(!SingletonBase<PlayerData>.Instance.GetChangXiangGiftState() && SingletonBase<PlayerData>.Instance.GetIsShowedChangXiangGift());
     }
 
     public void SetMonthCardButton()

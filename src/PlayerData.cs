@@ -101,7 +101,7 @@ public class PlayerData : SingletonBase<PlayerData>
     public void SetOneKeyFullLevel(bool state) { SetBool("OneKeyFullLevel", state); }
     public bool GetChangXiangGiftState() { return GetBool("ChangXiangGiftState"); }
     public void SetChangXiangGiftState(bool state) { SetBool("ChangXiangGiftState", state, ChangXiangChangeEvent); }
-    public bool GetIsShowedChangXiangdGift() { return MonoSingletonBase<PlatformSetting>.Instance.IsShowedChangXiangGift; }
+    public bool GetIsShowedChangXiangGift() { return MonoSingletonBase<PlatformSetting>.Instance.IsShowedChangXiangGift; }
     public bool GetIsShowedMonthCardGift() { return MonoSingletonBase<PlatformSetting>.Instance.IsShowedMonthCardGift; }
     public bool GetMonthCardGiftState() { return GetBool("MonthCardGiftState"); }
     public void SetMonthCardGiftState(bool state) { SetBool("MonthCardGiftState", state, MonthCardChangeEvent); }

@@ -48,18 +48,18 @@ public class UpgradeDetailBox : MonoBehaviour
     {
         int[] gunPartsLevelArray= PlayerData.Instance.GetGunPartsLevel(gunId);
         float gunCurDamage = GunPartsAddtionData.Instance.GetGunCurDamage(gunId, gunPartsLevelArray);
-        float gunCurShootingSpeed = GunPartsAddtionData.Instance.GetGunCurShoootingSpeed(gunId, gunPartsLevelArray);
+        float gunCurShootingSpeed = GunPartsAddtionData.Instance.GetGunCurShootingSpeed(gunId, gunPartsLevelArray);
         float gunCurStability = GunPartsAddtionData.Instance.GetGunCurStability(gunId, gunPartsLevelArray);
         float gunCurShootingDistance = GunPartsAddtionData.Instance.GetGunCurShootingDistance(gunId, gunPartsLevelArray);
-        float gunCurClipeSize = GunPartsAddtionData.Instance.GetGunCurClipSze(gunId, gunPartsLevelArray);
+        float gunCurClipeSize = GunPartsAddtionData.Instance.GetGunCurClipSize(gunId, gunPartsLevelArray);
         float gunCurReloadSpeed = GunPartsAddtionData.Instance.GetGunCurReloadSpeed(gunId, gunPartsLevelArray);
         float gunCurCoinFactor = GunPartsAddtionData.Instance.GetGunCurFire(gunId, gunPartsLevelArray);
 
         float maxGunCurDamage = GunPartsAddtionData.Instance.GetGunCurDamage(gunId, maxGunPartsLevel);
-        float maxGunCurShootingSpeed = GunPartsAddtionData.Instance.GetGunCurShoootingSpeed(gunId, maxGunPartsLevel);
+        float maxGunCurShootingSpeed = GunPartsAddtionData.Instance.GetGunCurShootingSpeed(gunId, maxGunPartsLevel);
         float maxGunCurStability = GunPartsAddtionData.Instance.GetGunCurStability(gunId, maxGunPartsLevel);
         float maxGunCurShootingDistance = GunPartsAddtionData.Instance.GetGunCurShootingDistance(gunId, maxGunPartsLevel);
-        float maxGunCurClipeSize = GunPartsAddtionData.Instance.GetGunCurClipSze(gunId, maxGunPartsLevel);
+        float maxGunCurClipeSize = GunPartsAddtionData.Instance.GetGunCurClipSize(gunId, maxGunPartsLevel);
         float maxGunCurReloadSpeed = GunPartsAddtionData.Instance.GetGunCurReloadSpeed(gunId, maxGunPartsLevel);
 
         if (gunPartLevel < 5)
@@ -71,8 +71,8 @@ public class UpgradeDetailBox : MonoBehaviour
             gunPartsLevelArray[gunPartIndex]++;
 
             float nextDamage = GunPartsAddtionData.Instance.GetGunCurDamage(gunId, gunPartsLevelArray);
-            float nextShootingSpeed = GunPartsAddtionData.Instance.GetGunCurShoootingSpeed(gunId, gunPartsLevelArray);
-            float nextClipSize = GunPartsAddtionData.Instance.GetGunCurClipSze(gunId, gunPartsLevelArray);
+            float nextShootingSpeed = GunPartsAddtionData.Instance.GetGunCurShootingSpeed(gunId, gunPartsLevelArray);
+            float nextClipSize = GunPartsAddtionData.Instance.GetGunCurClipSize(gunId, gunPartsLevelArray);
             float nextReloadSpeed = GunPartsAddtionData.Instance.GetGunCurReloadSpeed(gunId, gunPartsLevelArray);
             float nextStability = GunPartsAddtionData.Instance.GetGunCurStability(gunId, gunPartsLevelArray);
             float nextShootingDistance = GunPartsAddtionData.Instance.GetGunCurShootingDistance(gunId, gunPartsLevelArray);
