@@ -11,7 +11,7 @@ public class AchievementCheckManager : MonoSingletonBase<AchievementCheckManager
     /// <summary>
     /// 成就最高等级
     /// </summary>
-    private const int achiecementMaxLevel = 3;
+    private const int achievementMaxLevel = 3;
     /// <summary>
     /// 成就数量
     /// </summary>
@@ -29,7 +29,7 @@ public class AchievementCheckManager : MonoSingletonBase<AchievementCheckManager
     /// 成就索引图，第一维表示AchievementType，第二维表示选项卡索引，值表示成就等级对应的目标次数
     /// 如果值为-1表示达成该目标类型
     /// </summary>
-    private int[,] achievementMap = new int[achievementCount, achiecementMaxLevel];
+    private int[,] achievementMap = new int[achievementCount, achievementMaxLevel];
     /// <summary>
     /// 完成状态哈希表
     /// </summary>
@@ -56,7 +56,7 @@ public class AchievementCheckManager : MonoSingletonBase<AchievementCheckManager
         //初始化成就索引图
         for (int i = 0; i < achievementCount; i++)
         {
-            for (int j = 0; j < achiecementMaxLevel; j++)
+            for (int j = 0; j < achievementMaxLevel; j++)
             {
                 // A cell left at -1 means that type has no row for that level. Check treats -1 as
                 // a reason to stop.
@@ -130,7 +130,7 @@ public class AchievementCheckManager : MonoSingletonBase<AchievementCheckManager
             if (SingletonBase<AchievementData>.Instance.GetMapIndex(i) == (int)achievementType)
             {
                 //类型相同
-                for (int j = 1; j < achiecementMaxLevel + 1; j++)
+                for (int j = 1; j < achievementMaxLevel + 1; j++)
                 {
                     //如果该项已经达成，
                     if (achievementMap[((int)achievementType) - 1, j - 1] == -1)

@@ -18,8 +18,8 @@ public class AwardPropItem : MonoBehaviour
         {
             PropType propType = (PropType)propId - 1;
             iconSprite.SetSprite(SingletonBase<PropData>.Instance.GetIconName(propId));
-            PropQualityType tuituiQualityType = SingletonBase<PropData>.Instance.GetPropQualityType(propId);
-            bgSprite.SetSprite("prop_" + tuituiQualityType.ToString().ToLower() + "_bg");
+            PropQualityType qualityType = SingletonBase<PropData>.Instance.GetPropQualityType(propId);
+            bgSprite.SetSprite("prop_" + qualityType.ToString().ToLower() + "_bg");
             //数据层，添加数据
             SingletonBase<PlayerData>.Instance.AddPropCount(propType, propCount);
             //ui显示
@@ -30,8 +30,8 @@ public class AwardPropItem : MonoBehaviour
             SingletonBase<AmuletManager>.Instance.GeneraterAmulet(propId);
             iconSprite.SetSprite("amulet");
             int amuletQuality = (propId % 100) / 10;
-            PropQualityType tuituiQualityType = (PropQualityType)amuletQuality;
-            bgSprite.SetSprite("prop_" + tuituiQualityType.ToString().ToLower() + "_bg");
+            PropQualityType qualityType = (PropQualityType)amuletQuality;
+            bgSprite.SetSprite("prop_" + qualityType.ToString().ToLower() + "_bg");
             countText.text = string.Empty;
         }
     }

@@ -11,10 +11,10 @@ public class LevelItem : MonoBehaviour
 
     private int levelId = 1;
     private int chapterId = 1;
-    private int diffcultyId = 1;
+    private int difficultyId = 1;
     private bool unlockState;
 
-    private int currentUnlockDifficult;
+    private int currentUnlockDifficulty;
     private int currentUnlockLevel;
 
     private bool isShowLockAnim = false;
@@ -27,19 +27,19 @@ public class LevelItem : MonoBehaviour
         endPoint = startPoint + new Vector3(0, 15, 0);
     }
 
-    public void SetData(int _chapterId,int _levelId,int _diffcultyId,bool _unlock)
+    public void SetData(int _chapterId,int _levelId,int _difficultyId,bool _unlock)
     {
         chapterId = _chapterId;
         levelId = _levelId;
-        diffcultyId = _diffcultyId;
+        difficultyId = _difficultyId;
         unlockState = _unlock;
         btnText.text = levelId.ToString();
-        currentUnlockDifficult= SingletonBase<PlayerData>.Instance.GetChapterUnLockDifficulty(chapterId);
-        currentUnlockLevel = SingletonBase<PlayerData>.Instance.GetUnlockLevelState(chapterId, diffcultyId);
+        currentUnlockDifficulty= SingletonBase<PlayerData>.Instance.GetChapterUnLockDifficulty(chapterId);
+        currentUnlockLevel = SingletonBase<PlayerData>.Instance.GetUnlockLevelState(chapterId, difficultyId);
         if (!unlockState)
         {
             SetLevelState(LevelState.Lock);
-        }else if (diffcultyId==currentUnlockDifficult&&levelId==currentUnlockLevel)
+        }else if (difficultyId==currentUnlockDifficulty&&levelId==currentUnlockLevel)
         {
             SetLevelState(LevelState.NewUnLock);
         }
@@ -97,7 +97,7 @@ public class LevelItem : MonoBehaviour
         starSprite.gameObject.SetActive(state != (int)LevelState.Lock);
         if (state!= (int)LevelState.Lock)
         {
-            int count = SingletonBase<PlayerData>.Instance.GetLevelStarCount(chapterId, diffcultyId, levelId);
+            int count = SingletonBase<PlayerData>.Instance.GetLevelStarCount(chapterId, difficultyId, levelId);
             starSprite.SetSprite("star_"+count);
         }
     }
@@ -110,7 +110,7 @@ public class LevelItem : MonoBehaviour
             Util.ChangeSortLayer(transform, 20);
         }
         AudioManager.Instance.PlaySound(SoundName.Click, 1f);
-        LevelInfoBox.Instance.SetData(chapterId, diffcultyId, levelId);
+        LevelInfoBox.Instance.SetData(chapterId, difficultyId, levelId);
         UIManager.Instance.Show(UIBoxType.LevelInfoBox);
     }
 }

@@ -131,7 +131,7 @@ public class TranslucentUIMaskManager : MonoBehaviour
         }
         // Killing the running fades first stops an earlier fade from finishing after this call and
         // overriding the new colour.
-        DOTween.Kill("BluekSpriteTween");
+        DOTween.Kill("BlueSpriteTween");
         DOTween.Kill("BlackSpriteTween");
 
         switch (dialogType)
@@ -162,7 +162,7 @@ public class TranslucentUIMaskManager : MonoBehaviour
                 {
                     int index = i;
                     blueMeshRendererArr[i].sortingOrder = sortingOrder;
-                    DOTween.To(() => blueSpriteArr[index].color, x => blueSpriteArr[index].color = x, color, showTime).SetId("BluekSpriteTween");
+                    DOTween.To(() => blueSpriteArr[index].color, x => blueSpriteArr[index].color = x, color, showTime).SetId("BlueSpriteTween");
                 }
                 blueSpriteTran.gameObject.layer = layer;
                 break;

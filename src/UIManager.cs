@@ -162,18 +162,18 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    private void LoadAndInitPanel(UIBoxType boxtype, UIPanelType panel)
+    private void LoadAndInitPanel(UIBoxType boxType, UIPanelType panel)
     {
-        Transform box = boxPool.Spawn(boxtype.ToString());
+        Transform box = boxPool.Spawn(boxType.ToString());
         box.SetParent(m_PanelList[panel]);
         box.localPosition = Vector3.zero;
         box.rotation = Quaternion.identity;
 
-        UIBoxBase uiBoxType = box.GetComponent<UIBoxBase>();
-        uiBoxType.Init();
+        UIBoxBase uiBox = box.GetComponent<UIBoxBase>();
+        uiBox.Init();
 
         // Adding the same box type twice throws, so each type may be loaded only once.
-        m_BoxDict.Add(boxtype, uiBoxType);
+        m_BoxDict.Add(boxType, uiBox);
         box.gameObject.SetActive(false);
     }
 
@@ -322,11 +322,11 @@ public class UIManager : MonoBehaviour
     /// <summary>
     /// 跳转页面是否是有效跳转
     /// </summary>
-    /// <param name="boxltype"></param>
+    /// <param name="boxType"></param>
     /// <returns></returns>
-    private bool IsNeedToPushStack(UIBoxType boxltype)
+    private bool IsNeedToPushStack(UIBoxType boxType)
     {
-        switch (boxltype)
+        switch (boxType)
         {
             case UIBoxType.HomeBox:
             case UIBoxType.PackageBox:

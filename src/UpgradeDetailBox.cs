@@ -51,7 +51,7 @@ public class UpgradeDetailBox : MonoBehaviour
         float gunCurShootingSpeed = GunPartsAddtionData.Instance.GetGunCurShootingSpeed(gunId, gunPartsLevelArray);
         float gunCurStability = GunPartsAddtionData.Instance.GetGunCurStability(gunId, gunPartsLevelArray);
         float gunCurShootingDistance = GunPartsAddtionData.Instance.GetGunCurShootingDistance(gunId, gunPartsLevelArray);
-        float gunCurClipeSize = GunPartsAddtionData.Instance.GetGunCurClipSize(gunId, gunPartsLevelArray);
+        float gunCurClipSize = GunPartsAddtionData.Instance.GetGunCurClipSize(gunId, gunPartsLevelArray);
         float gunCurReloadSpeed = GunPartsAddtionData.Instance.GetGunCurReloadSpeed(gunId, gunPartsLevelArray);
         float gunCurCoinFactor = GunPartsAddtionData.Instance.GetGunCurFire(gunId, gunPartsLevelArray);
 
@@ -59,7 +59,7 @@ public class UpgradeDetailBox : MonoBehaviour
         float maxGunCurShootingSpeed = GunPartsAddtionData.Instance.GetGunCurShootingSpeed(gunId, maxGunPartsLevel);
         float maxGunCurStability = GunPartsAddtionData.Instance.GetGunCurStability(gunId, maxGunPartsLevel);
         float maxGunCurShootingDistance = GunPartsAddtionData.Instance.GetGunCurShootingDistance(gunId, maxGunPartsLevel);
-        float maxGunCurClipeSize = GunPartsAddtionData.Instance.GetGunCurClipSize(gunId, maxGunPartsLevel);
+        float maxGunCurClipSize = GunPartsAddtionData.Instance.GetGunCurClipSize(gunId, maxGunPartsLevel);
         float maxGunCurReloadSpeed = GunPartsAddtionData.Instance.GetGunCurReloadSpeed(gunId, maxGunPartsLevel);
 
         if (gunPartLevel < 5)
@@ -80,7 +80,7 @@ public class UpgradeDetailBox : MonoBehaviour
 
             float addtionDamageValue = nextDamage - gunCurDamage;
             float addtionShootingSpeedValue = nextShootingSpeed - gunCurShootingSpeed;
-            float addtionClipSizeValue = nextClipSize - gunCurClipeSize;
+            float addtionClipSizeValue = nextClipSize - gunCurClipSize;
             float addtionReloadSpeedValue = nextReloadSpeed - gunCurReloadSpeed;
             float addtionStabilityValue = nextStability - gunCurStability;
             float addtionShootingDistanceValue = nextShootingDistance - gunCurShootingDistance;
@@ -90,7 +90,7 @@ public class UpgradeDetailBox : MonoBehaviour
             adddamageText.text = GetFloatAddtionStr(addtionDamageValue);
             shootingSpeedValueText.text = gunCurShootingSpeed.ToString("F3");
             addshootingSpeedText.text = GetFloatAddtionStr(addtionShootingSpeedValue, "F3");
-            clipSizeValueText.text = Mathf.RoundToInt(gunCurClipeSize).ToString();
+            clipSizeValueText.text = Mathf.RoundToInt(gunCurClipSize).ToString();
             addclipSizeText.text = GetIntAddtionStr(addtionClipSizeValue);
             reloadSpeedValueText.text = gunCurReloadSpeed.ToString("F2");
             addreloadSpeedText.text = GetFloatAddtionStr(addtionReloadSpeedValue);
@@ -103,14 +103,14 @@ public class UpgradeDetailBox : MonoBehaviour
             // Shooting and reload speed bars use max over current, so these two stats are treated
             // as smaller-is-better.
             shootingSpeedProgressBar.SetProgress(maxGunCurShootingSpeed/gunCurShootingSpeed);
-            clipSizeProgressBar.SetProgress(gunCurClipeSize/maxGunCurClipeSize);
+            clipSizeProgressBar.SetProgress(gunCurClipSize/maxGunCurClipSize);
             reloadSpeedProgressBar.SetProgress(maxGunCurReloadSpeed/gunCurReloadSpeed);
             stabilityProgressBar.SetProgress(gunCurStability/maxGunCurStability);
             shootingDistanceProgressBar.SetProgress(gunCurShootingDistance/maxGunCurShootingDistance);
 
             nextDamageProgressBar.SetProgress(nextDamage / maxGunCurDamage);
             nextShootingSpeedProgressBar.SetProgress(maxGunCurShootingSpeed / nextShootingSpeed);
-            nextClipSizeProgressBar.SetProgress(nextClipSize / maxGunCurClipeSize);
+            nextClipSizeProgressBar.SetProgress(nextClipSize / maxGunCurClipSize);
             nextReloadSpeedProgressBar.SetProgress(maxGunCurReloadSpeed / nextReloadSpeed);
             nextStabilityProgressBar.SetProgress(nextStability / maxGunCurStability);
             nextShootingDistanceProgressBar.SetProgress(nextShootingDistance / maxGunCurShootingDistance);
@@ -148,7 +148,7 @@ public class UpgradeDetailBox : MonoBehaviour
             adddamageText.text = string.Empty;
             shootingSpeedValueText.text = gunCurShootingSpeed.ToString("F3");
             addshootingSpeedText.text = string.Empty;
-            clipSizeValueText.text = Mathf.RoundToInt(gunCurClipeSize).ToString();
+            clipSizeValueText.text = Mathf.RoundToInt(gunCurClipSize).ToString();
             addclipSizeText.text = string.Empty;
             reloadSpeedValueText.text = gunCurReloadSpeed.ToString("F2");
             addreloadSpeedText.text = string.Empty;
@@ -159,7 +159,7 @@ public class UpgradeDetailBox : MonoBehaviour
 
             damageProgressBar.SetProgress(gunCurDamage / maxGunCurDamage);
             shootingSpeedProgressBar.SetProgress(maxGunCurShootingSpeed / gunCurShootingSpeed);
-            clipSizeProgressBar.SetProgress(gunCurClipeSize / maxGunCurClipeSize);
+            clipSizeProgressBar.SetProgress(gunCurClipSize / maxGunCurClipSize);
             reloadSpeedProgressBar.SetProgress(maxGunCurReloadSpeed / gunCurReloadSpeed);
             shootingDistanceProgressBar.SetProgress(gunCurShootingDistance / maxGunCurShootingDistance);
             stabilityProgressBar.SetProgress(gunCurStability / maxGunCurStability);
