@@ -263,7 +263,7 @@ public class AutoGiftChecker
         if (!MonoSingletonBase<PlatformSetting>.Instance.IsCTypeBag)
             return false;
 
-        isShow = !SingletonBase<PlayerData>.Instance.GetTimeLimit(); ;
+        isShow = !SingletonBase<PlayerData>.Instance.GetTimeLimit();
         if (isShow)
         {
             PropNotEnoughBox.Instance.Show(PayType.TimeLimit);

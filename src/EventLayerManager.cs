@@ -94,45 +94,45 @@ public class EventLayerManager : MonoBehaviour
         {
             case EventLayer.Nothing:
                 // Mask 0 blocks all clicks; -1 sets every bit and accepts clicks from all layers.
-                uiCamera.AssignRaycastLayerMask((LayerMask)0);  //不响应一切UI层的点击事件 
+                uiCamera.AssignRaycastLayerMask(0);  //不响应一切UI层的点击事件 
                 break;
             case EventLayer.EveryThing:
-                uiCamera.AssignRaycastLayerMask((LayerMask)(-1));  //响应一切UI层的点击事件 
+                uiCamera.AssignRaycastLayerMask(-1);  //响应一切UI层的点击事件 
                 break;
             //层级1:主界面
             case EventLayer.UI:
                 // Bit 5 is Unity's built-in UI layer.
-                uiCamera.AssignRaycastLayerMask((LayerMask)(1 << 5));  //只响应ui层的点击事件
+                uiCamera.AssignRaycastLayerMask(1 << 5);  //只响应ui层的点击事件
                 break;
             //层级2:1级点击箱子 主界面缩放之后
             case EventLayer.FirstDialog:
                 // Each dialog level must be placed on its own layer index. For example, 1 << 9 =
                 // 512 accepts only layer 9.
-                uiCamera.AssignRaycastLayerMask((LayerMask)(1 << 9));
+                uiCamera.AssignRaycastLayerMask(1 << 9);
                 break;
             //层级3:2级点击箱子 1级点击箱子缩放之后
             case EventLayer.SecondDialog:
-                uiCamera.AssignRaycastLayerMask((LayerMask)(1 << 10));
+                uiCamera.AssignRaycastLayerMask(1 << 10);
                 break;
 
             //层级4:3级点击箱子 2级点击箱子弹出之后
             case EventLayer.ThirdDialog:
-                uiCamera.AssignRaycastLayerMask((LayerMask)(1 << 11));
+                uiCamera.AssignRaycastLayerMask(1 << 11);
 
                 break;
 
 
             //层级5:4级点击箱子 3级点击箱子弹出之后
             case EventLayer.FourthDialog:
-                uiCamera.AssignRaycastLayerMask((LayerMask)(1 << 12));
+                uiCamera.AssignRaycastLayerMask(1 << 12);
                 break;
 
             //层级6:5级点击箱子 4级点击箱子弹出之后
             case EventLayer.FifthDialog:
-                uiCamera.AssignRaycastLayerMask((LayerMask)(1 << 13));
+                uiCamera.AssignRaycastLayerMask(1 << 13);
                 break;
             case EventLayer.Guide:
-                uiCamera.AssignRaycastLayerMask((LayerMask)(1 << 19));
+                uiCamera.AssignRaycastLayerMask(1 << 19);
                 break;
         }
 

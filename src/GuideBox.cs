@@ -234,7 +234,7 @@ public class GuideBox : UIBoxBase
 
         Util.ChangeSortLayer(GamePlayerUI.Instance.btnBulletTran, 0);
 
-        bool isShowBag = AutoGiftChecker.IsShowATypeBag(true);
+        AutoGiftChecker.IsShowATypeBag(true);
     }
 
 }

@@ -93,9 +93,9 @@ public class LevelItem : MonoBehaviour
         int state = (int)levelState;
         btnSprite.SetSprite(chapterId + "-" + levelId + "-" + state);
         iconSprite.SetSprite("tip-" + state);
-        btnLevel.SetActive(state!= (int)LevelState.Lock);
-        starSprite.gameObject.SetActive(state != (int)LevelState.Lock);
-        if (state!= (int)LevelState.Lock)
+        btnLevel.SetActive(levelState != LevelState.Lock);
+        starSprite.gameObject.SetActive(levelState != LevelState.Lock);
+        if (levelState != LevelState.Lock)
         {
             int count = SingletonBase<PlayerData>.Instance.GetLevelStarCount(chapterId, difficultyId, levelId);
             starSprite.SetSprite("star_"+count);

@@ -57,26 +57,21 @@ public class ShopItem : MonoBehaviour {
         shopContentType = SingletonBase<ShopData>.Instance.GetContentType(index);
         curPayType =SingletonBase<ShopData>.Instance.GetPayType(index);
         SetContentVisible();
-        PropType propType;
         switch (shopContentType)
         {
             case ShopContentType.One:
-                 propType = (PropType)(propIdArr[0]-1);
                 oneIconSprite.SetSprite(SingletonBase<PropData>.Instance.GetIconName(propIdArr[0]));
                 oneCountText.text = "x" + propCountArr[0];
                 break;
             case ShopContentType.Two:
-                propType = (PropType)(propIdArr[0] - 1);
                 twoIconSprite1.SetSprite(SingletonBase<PropData>.Instance.GetIconName(propIdArr[0]));
                 twoCountText1.text = "x" + propCountArr[0];
-                propType = (PropType)(propIdArr[1] - 1);
                 twoIconSprite2.SetSprite(SingletonBase<PropData>.Instance.GetIconName(propIdArr[1]));
                 twoCountText2.text = "x" + propCountArr[1];
                 SingletonBase<PlayerData>.Instance.NewPlayerChangeEvent += GiftStateChange;
 
                 break;
             case ShopContentType.OneProp:
-                propType = (PropType)(propIdArr[0] - 1);
                 onePropIconSprite.SetSprite(SingletonBase<PropData>.Instance.GetIconName(propIdArr[0]));
                 onePropCountText.text = "x" + propCountArr[0];
 
@@ -86,7 +81,6 @@ public class ShopItem : MonoBehaviour {
                 propCountText.text = "x" + propCountArr[1];
                 break;
             case ShopContentType.TwoProp:
-                propType = (PropType)(propIdArr[0] - 1);
                 twoPropIconSprite.SetSprite(SingletonBase<PropData>.Instance.GetIconName(propIdArr[0]));
                 twoPropCountText.text = "x" + propCountArr[0];
 
