@@ -43,7 +43,7 @@ public class ShopBox : UIBoxBase
         }
         LayOut(ShopType.Coin);
         LayOut(ShopType.Gift);
-        ChangeTab(0);
+        ChangeTab((int)ShopType.Coin);
     }
 
     private void LayOut(ShopType shopType)

@@ -341,7 +341,7 @@ public class UpgradeBox : UIBoxBase
         }
         else if (MonoSingletonBase<PlatformSetting>.Instance.PayVersionType == PayVersionItemType.ShenHe)
         {
-            ShopBox.Instance.ChangeTab(0);
+            ShopBox.Instance.ChangeTab((int)ShopType.Coin);
             UIManager.Instance.Show(UIBoxType.ShopBox);
         }
         else
@@ -366,7 +366,7 @@ public class UpgradeBox : UIBoxBase
         }
         else if (MonoSingletonBase<PlatformSetting>.Instance.PayVersionType == PayVersionItemType.ShenHe)
         {
-            ShopBox.Instance.ChangeTab(1);
+            ShopBox.Instance.ChangeTab((int)ShopType.Gift);
             UIManager.Instance.Show(UIBoxType.ShopBox);
         }
         else

@@ -383,7 +383,7 @@ public class WeaponBox : UIBoxBase
     {
         AudioManager.Instance.PlaySound(SoundName.Click, 1f);
         // With enough currency the purchase takes place here. Otherwise the ShenHe pay version
-        // opens the shop on the coin tab (0) or the other tab (1), and other versions show a coin
+        // opens the shop on the coin tab or the gift tab, and other versions show a coin
         // or jewel gift offer.
         if (SingletonBase<PlayerData>.Instance.GetPropCount(costType) >= costCount)
         {
@@ -398,11 +398,11 @@ public class WeaponBox : UIBoxBase
         {
             if(costType == PropType.Coin)
             {
-                ShopBox.Instance.ChangeTab(0);
+                ShopBox.Instance.ChangeTab((int)ShopType.Coin);
             }
             else
             {
-                ShopBox.Instance.ChangeTab(1);
+                ShopBox.Instance.ChangeTab((int)ShopType.Gift);
             }
             UIManager.Instance.Show(UIBoxType.ShopBox);
         }
